@@ -1,0 +1,1 @@
+using System.Collections.Generic;using System.Xml.Serialization;using Ixviren.Models;namespace Ixviren.Models{[XmlRoot(ElementName="categorias")]public class Categorias{[XmlElement(ElementName="categoria")]public List<Categoria> Categoria{get;set;}}}
