@@ -5,9 +5,9 @@ namespace Ixviren.Helpers
     public static class Constants
     {
         /// <summary>
-        /// Every endpoint below is built on this base.
+        /// Every endpoint below is built on this base: the IXVIREN_BASEURL setting when it is set.
         /// </summary>
-        public const string BaseUrl = "https://webapp.youthcard.example/app";
+        public static readonly string BaseUrl = System.Environment.GetEnvironmentVariable("IXVIREN_BASEURL") ?? "https://webapp.youthcard.example/app";
         public static readonly string DadosUrl = BaseUrl + "/dadosapp";
         public static readonly string TestsLoginUrl = BaseUrl + "/loginjovem?dt=2000-01-01&cartao=1";
         /// <summary>

@@ -112,7 +112,7 @@ namespace Ixviren.ViewModels
                         // Validate
 
                         // Update
-                        await backendHelper.GetLoginAsync(Constants.LoginUrl.Replace("***dataNascimento***", DadosJovem.Datadenascimento.ToString("yyyy-MM-dd")).Replace("***cartao***", DadosJovem.Numerocartao.ToString()), showLoading: false);
+                        await backendHelper.GetLoginAsync(Constants.LoginUrl.Replace("***dataNascimento***", DadosJovem.Datadenascimento.ToString("yyyy-MM-dd")).Replace("***cartao***", DadosJovem.Numerocartao.ToString()));
                         // Read again so that any values written to Preferences during the login
                         // call are picked up.
                         GetJovem();

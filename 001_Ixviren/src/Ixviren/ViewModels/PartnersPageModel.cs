@@ -78,7 +78,7 @@ namespace Ixviren.ViewModels
             
             // The route carries only the partner id. The target page has to find the partner again
             // from that id.
-            await Shell.Current.GoToAsync($"PartnerPage?{nameof(PartnerViewModel.ItemId)}={item.IdParceiro}");
+            await Shell.Current.GoToAsync($"PartnerPage?{nameof(PartnerPageModel.ItemId)}={item.IdParceiro}");
 
             // Cleared after navigation so the same partner can be selected again and fire the
             // command once more.

@@ -6,11 +6,6 @@ namespace Ixviren.Views
 {
     public partial class BuyDataPage : ContentPage
     {
-        public BuyDataPage()
-        {
-            InitializeComponent();
-        }
-
         void InitializeComponent()
         {
             var backButton = new Button { Text = "Voltar" };

@@ -17,11 +17,6 @@ namespace Ixviren.Views
         /// Builds the whole layout in code; every binding path resolves against the BindingContext
         /// set from outside, so nothing shows until one is assigned.
         /// </summary>
-        public DiscountsEntityPage()
-        {
-            InitializeComponent();
-        }
-
         private void InitializeComponent()
         {
             var notNullOrEmpty = new IsNotNullOrEmptyConverter();

@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Ixviren.Services;
-
 using Ixviren.ViewModels;
 
 namespace Ixviren.Views

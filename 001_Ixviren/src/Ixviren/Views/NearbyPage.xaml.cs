@@ -33,7 +33,7 @@ namespace Ixviren.Views
         {
             try
             {
-                var map = new Map
+                var map = new Mapsui.Map
                 {
                     CRS = "EPSG:3857"
                 };

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Ixviren.Views
 {
-    [XamlFilePath("Views/PartnersPage.xaml")]
     public partial class PartnersPage : ContentPage
     {
         PartnersPageModel vm;

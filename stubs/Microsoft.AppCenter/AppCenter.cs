@@ -1,0 +1,35 @@
+// Stand-in for Microsoft.AppCenter (not served here): the analytics service is not rebuilt.
+// Start and TrackEvent do nothing; Crashes.TrackError writes the error to stderr.
+using System;
+using System.Collections.Generic;
+
+namespace Microsoft.AppCenter
+{
+    public static class AppCenter
+    {
+        public static void Start(string appSecret, params Type[] services)
+        {
+        }
+    }
+}
+
+namespace Microsoft.AppCenter.Analytics
+{
+    public static class Analytics
+    {
+        public static void TrackEvent(string name, IDictionary<string, string> properties = null)
+        {
+        }
+    }
+}
+
+namespace Microsoft.AppCenter.Crashes
+{
+    public static class Crashes
+    {
+        public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
+        {
+            Console.Error.WriteLine("[TrackError] " + exception.GetType().Name + ": " + exception.Message);
+        }
+    }
+}
