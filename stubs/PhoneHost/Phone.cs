@@ -19,6 +19,7 @@ namespace PhoneHost;
 
 public class Phone : IDisposable
 {
+    readonly UiThread uiThread = new();
     readonly List<object> dialogs = new();
     readonly List<Popup> popups = new();
     readonly List<string> notices = new();
@@ -31,8 +32,8 @@ public class Phone : IDisposable
     /// <summary>Starts the app as the platform does and returns the first screen.</summary>
     public string Start()
     {
-        UiThread.Current.Enter();
-        Device.PlatformServices = new HostPlatformServices();
+        uiThread.Enter();
+        Device.PlatformServices = new HostPlatformServices(uiThread);
         DependencyService.Register<ISystemResourcesProvider, HostSystemResources>();
         MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (_, args) => dialogs.Add(args));
         MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (_, args) => dialogs.Add(args));
@@ -163,14 +164,14 @@ public class Phone : IDisposable
         while (true)
         {
             Follow();
-            if (UiThread.Current.RunOne(TimeSpan.Zero))
+            if (uiThread.RunOne(TimeSpan.Zero))
                 continue;
             if (HostPlatformServices.Ticker.Active)
             {
                 HostPlatformServices.Ticker.Step();
                 continue;
             }
-            if (UiThread.Current.Operations > 0 && dialogs.Count == 0 && UiThread.Current.RunOne(TimeSpan.FromSeconds(30)))
+            if (uiThread.Operations > 0 && dialogs.Count == 0 && uiThread.RunOne(TimeSpan.FromSeconds(30)))
                 continue;
             break;
         }

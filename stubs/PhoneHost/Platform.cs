@@ -19,8 +19,6 @@ public class UiThread : SynchronizationContext
     int operations;
     int threadId;
 
-    public static UiThread Current { get; } = new UiThread();
-
     public bool IsInvokeRequired => Environment.CurrentManagedThreadId != threadId;
 
     public int Operations => Volatile.Read(ref operations);
@@ -81,17 +79,22 @@ public class HostTicker : Ticker
     public void Step() => SendSignals(16);
 }
 
+/// <summary>Each phone's app runs on a UI thread of its own.</summary>
 public class HostPlatformServices : IPlatformServices
 {
+    readonly UiThread uiThread;
+
+    public HostPlatformServices(UiThread uiThread) => this.uiThread = uiThread;
+
     public static HostTicker Ticker { get; } = new HostTicker();
 
-    public bool IsInvokeRequired => UiThread.Current.IsInvokeRequired;
+    public bool IsInvokeRequired => uiThread.IsInvokeRequired;
 
     public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
     public string RuntimePlatform => Device.Android;
 
-    public void BeginInvokeOnMainThread(Action action) => UiThread.Current.Post(_ => action(), null);
+    public void BeginInvokeOnMainThread(Action action) => uiThread.Post(_ => action(), null);
 
     public Ticker CreateTicker() => Ticker;
 
