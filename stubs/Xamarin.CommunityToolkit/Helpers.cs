@@ -138,7 +138,7 @@ namespace Xamarin.CommunityToolkit.UI.Views
 
         public Size Size { get; set; }
 
-        public Task<object> Result => result.Task;
+        internal Task<object> Result => result.Task;
 
         public event EventHandler Dismissed;
 

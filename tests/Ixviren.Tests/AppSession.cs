@@ -35,7 +35,6 @@ public class BackendFixture : IDisposable
             RedirectStandardOutput = true,
             RedirectStandardError = true
         });
-        backend.OutputDataReceived += (_, _) => { };
         backend.BeginOutputReadLine();
         backend.BeginErrorReadLine();
         using var client = new HttpClient();

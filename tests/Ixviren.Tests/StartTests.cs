@@ -27,7 +27,7 @@ public class StartTests : AppTest
     [Fact]
     public void ASystemLanguageOtherThanPortugueseGivesEnglish()
     {
-        var screen = Start("fr-FR");
+        Start("fr-FR");
         Assert.Contains("Ixviren Card", Do("tap popup"));
         Assert.Contains("[Login]", Screen);
     }
