@@ -13,6 +13,7 @@ public class StartTests : AppTest
     {
         var screen = Start("pt-PT");
         Assert.Contains("tabs: InformationPage | PartnersPage | [CardPage] | DiscountsPage | MorePage", screen);
+        Assert.All(typeof(Models.Dadosapp).GetProperties(), section => Assert.NotNull(section.GetValue(Phone.App.DadosIxviren)));
         Assert.Contains("popup: VideoPopup", screen);
         screen = Do("tap popup");
         Assert.Contains("[Entrar]", screen);
