@@ -62,10 +62,6 @@ public class Phone : IDisposable
         MessagingCenter.Unsubscribe<object, string>(this, Xamarin.Essentials.DeviceRequests.SignalName);
     }
 
-    public Page CurrentPage => shownPage;
-
-    public Popup CurrentPopup => popups.LastOrDefault();
-
     /// <summary>Runs one typed line and returns the screen after it has settled.</summary>
     public string Do(string line)
     {

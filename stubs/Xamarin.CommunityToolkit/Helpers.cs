@@ -69,8 +69,6 @@ namespace Xamarin.CommunityToolkit.Helpers
         public string Localized => generator();
 
         internal void OnCultureChanged() => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Localized)));
-
-        public static implicit operator LocalizedString(Func<string> func) => new LocalizedString(func);
     }
 }
 
