@@ -47,25 +47,16 @@ namespace Xamarin.CommunityToolkit.Behaviors
             if (string.IsNullOrEmpty(Mask) || string.IsNullOrEmpty(e.NewTextValue))
                 return;
             var literals = Mask.Where(c => c != 'X').ToArray();
-            var typed = new Queue(e.NewTextValue.Where(c => !literals.Contains(c)));
+            var typed = new System.Collections.Generic.Queue<char>(e.NewTextValue.Where(c => !literals.Contains(c)));
             var masked = new StringBuilder();
             foreach (var c in Mask)
             {
-                if (typed.Empty)
+                if (typed.Count == 0)
                     break;
-                masked.Append(c == 'X' ? typed.Next() : c);
+                masked.Append(c == 'X' ? typed.Dequeue() : c);
             }
             if (masked.ToString() != e.NewTextValue)
                 View.Text = masked.ToString();
-        }
-
-        class Queue
-        {
-            readonly string text;
-            int index;
-            public Queue(System.Collections.Generic.IEnumerable<char> chars) => text = new string(chars.ToArray());
-            public bool Empty => index >= text.Length;
-            public char Next() => text[index++];
         }
     }
 
