@@ -74,13 +74,14 @@ public class CardRegistry
         }
     }
 
-    /// <summary>Root text 1 when the card is known (its estado is set), 0 otherwise.</summary>
-    public XElement SetState(string root, string number, int state)
+    /// <summary>Root text 1 when the card is known (its estado and the reason given are set), 0 otherwise.</summary>
+    public XElement SetState(string root, string number, int state, string reason)
     {
         lock (gate)
         {
             var card = cards.FirstOrDefault(c => Value(c, "numerocartao") == number);
             card?.SetElementValue("estado", state);
+            card?.SetElementValue("motivo", reason);
             return new XElement(root, card != null ? 1 : 0);
         }
     }

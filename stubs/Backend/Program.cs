@@ -14,7 +14,7 @@ IResult Xml(object element) => Results.Text(element.ToString(), "application/xml
 app.MapGet("/app/dadosapp", () => Results.File(Path.Combine(data, "dadosapp.xml"), "application/xml; charset=utf-8"));
 app.MapGet("/app/loginjovem", (string dt, string cartao) => Xml(registry.Login(dt, cartao)));
 app.MapGet("/app/registarcartao", (HttpRequest request) => Xml(registry.Register(name => request.Query[name].FirstOrDefault(), DateTime.Today)));
-app.MapGet("/app/suspender_conta", (string cartao) => Xml(registry.SetState("suspender_conta", cartao, 3)));
-app.MapGet("/app/eliminar_conta", (string cartao) => Xml(registry.SetState("eliminar_conta", cartao, 4)));
+app.MapGet("/app/suspender_conta", (string cartao, HttpRequest request) => Xml(registry.SetState("suspender_conta", cartao, 3, request.Query["motivo"])));
+app.MapGet("/app/eliminar_conta", (string cartao, HttpRequest request) => Xml(registry.SetState("eliminar_conta", cartao, 4, request.Query["motivo"])));
 
 app.Run();

@@ -27,6 +27,8 @@ public class BuyTests : AppTest
         Do("ok");
         Fill("88888888", "288888888", "2004-06-01", "1000-100", "9950-100", "maria@mail");
         Assert.Contains("ALERT Error | Some fields are not valid.", Do("tap Submeter"));
+        // Another field cleared and typed again leaves the form invalid while the e-mail is.
+        Assert.Contains("ALERT Error | Some fields are not valid.", Do("ok", "type 13", "type 13 912222222", "tap Submeter"));
         Do("ok", "type 12 maria@mail.example", "type 9 1100-100");
         Assert.Contains("ALERT Error | The card is only for those born or living in the Azores", Do("tap Submeter"));
 

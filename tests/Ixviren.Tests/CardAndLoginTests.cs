@@ -57,6 +57,21 @@ public class CardAndLoginTests : AppTest
     }
 
     [Fact]
+    public void ACardShownAsValidThatHasExpiredSinceIsNoLongerShownValid()
+    {
+        StartPastIntro();
+        Assert.Contains("[QR code]", Login("20010315", "1002"));
+        // The stored card is now one whose validity has passed, on the phone and on the server.
+        Xamarin.Essentials.Preferences.Set("Numerocartao", 1005);
+        Xamarin.Essentials.Preferences.Set("Datadenascimento", new DateTime(2000, 9, 12));
+        Xamarin.Essentials.Preferences.Set("Validade", new DateTime(2020, 1, 1));
+        Assert.Contains("ALERT Error | Your card has expired.", Do("go MorePage", "go CardPage"));
+        var screen = Do("ok");
+        Assert.DoesNotContain("[QR code]", screen);
+        Assert.Contains("[Login]", screen);
+    }
+
+    [Fact]
     public void LoginRefusesEmptyFieldsWrongDataAndSuspendedOrDeletedCards()
     {
         StartPastIntro();

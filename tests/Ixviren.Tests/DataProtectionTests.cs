@@ -51,9 +51,14 @@ public class DataProtectionTests : AppTest, IDisposable
         Assert.StartsWith("== DataProtectionPage", Do("I am leaving", "Back"));
         Assert.Equal(1001, Xamarin.Essentials.Preferences.Get("Numerocartao", 0));
 
-        var screen = Do("tap Cancel card", "Delete", "Delete", "Other", "I am leaving", "Confirm");
+        var screen = Do("tap Cancel card", "Delete", "Delete", "Other", "I am leaving & moving #2", "Confirm");
         Assert.Contains("ALERT Your card deletion request was sent.", screen);
         Assert.Contains("ALERT Error | This card has been deleted.", Do("ok") + Login("20040709", "1001"));
+
+        // The server got the reason as typed.
+        using var client = new HttpClient();
+        var card = client.GetStringAsync(Environment.GetEnvironmentVariable("IXVIREN_BASEURL") + "/loginjovem?dt=2004-07-09&cartao=1001").Result;
+        Assert.Contains("<motivo>I am leaving &amp; moving #2</motivo>", card);
     }
 
     [Fact]

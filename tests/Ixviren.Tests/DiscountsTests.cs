@@ -42,6 +42,7 @@ public class DiscountsTests : AppTest
         Do("back", "back", "back");
         Login("20010315", "1002");
         Assert.Contains(privateLink, Do("go DiscountsPage", "tap São Miguel", "tap Food and drink", "tap Mar Azul"));
+        Assert.Contains("device: browser " + privateLink, Do("tap " + privateLink));
     }
 
     [Fact]
@@ -66,7 +67,7 @@ public class DiscountsTests : AppTest
         StartPastIntro();
         var screen = Do("go DiscountsPage", "tap Nearby");
         var home = SphericalMercator.FromLonLat(-28.1567447, 38.4327178);
-        Assert.Contains($"map: 1 layer(s), centre {home.x:F0},{home.y:F0}, zoom 6, location marker off", screen);
+        Assert.Contains($"map: 1 layer(s), centre {home.x:F0},{home.y:F0}, zoom 6, widest zoom 6, location marker off", screen);
         Assert.Equal(5, screen.Split('\n').Count(l => l.StartsWith("(pin) ")));
         Assert.Contains("(pin) Angra Theatre at 38.6553,-27.2192", screen);
         Assert.DoesNotContain("Praca Cafe", screen);
@@ -84,6 +85,6 @@ public class DiscountsTests : AppTest
         Environment.SetEnvironmentVariable("IXVIREN_LOCATION", "37.74,-25.67");
         StartPastIntro();
         var here = SphericalMercator.FromLonLat(-25.67, 37.74);
-        Assert.Contains($"centre {here.x:F0},{here.y:F0}, zoom 15, location marker on", Do("go DiscountsPage", "tap Nearby"));
+        Assert.Contains($"centre {here.x:F0},{here.y:F0}, zoom 15, widest zoom 15, location marker on", Do("go DiscountsPage", "tap Nearby"));
     }
 }

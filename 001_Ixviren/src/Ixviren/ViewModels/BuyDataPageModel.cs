@@ -173,8 +173,8 @@ namespace Ixviren.ViewModels
             }
             catch (Exception ex)
             {
-                // Exceptions are reported to App Center rather than shown, so the user sees no
-                // alert when parsing or navigation fails.
+                // Exceptions are shown as a connection error and reported to App Center.
+                await Shell.Current.DisplayAlert(Lang.Error, Lang.ErrorConnection, "OK");
                 Crashes.TrackError(ex,
                     new Dictionary<string, string>
                     {

@@ -140,8 +140,9 @@ namespace Ixviren.ViewModels
                         }
                         else
                         {
-                            // The card is still expired after the refresh. The status flags keep
-                            // their previous values and only the alert is shown.
+                            // The card is still expired after the refresh, so it is shown as no
+                            // account, whatever the page showed before, and the alert is shown.
+                            ChangeStatus("noaccount");
                             await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorExpirationDate, "OK");
                     }
                     }

@@ -90,7 +90,7 @@ namespace Ixviren.ViewModels
                 // language.
                 var response = await ((Page)Shell.Current).DisplayActionSheet(Translations.Lang.CancelCard, Translations.Lang.Back, null, new string[] { Translations.Lang.Suspend, Translations.Lang.Delete });
                 string reason;
-                if (response.Equals(Translations.Lang.Suspend))
+                if (response == Translations.Lang.Suspend)
                 {
                     // Suspend card
                     if (!await ((Page)Shell.Current).DisplayAlert(Translations.Lang.SuspendCard, Translations.Lang.ConfirmSuspend, Translations.Lang.Suspend, Translations.Lang.Back))
@@ -99,22 +99,22 @@ namespace Ixviren.ViewModels
                     }
                     reason = await ((Page)Shell.Current).DisplayActionSheet(Translations.Lang.GiveReason, Translations.Lang.Back, Translations.Lang.Skip, new string[] { Translations.Lang.ReasonSuspend1, Translations.Lang.ReasonSuspend2, Translations.Lang.ReasonSuspend3, Translations.Lang.Other });
                     // Back is the sheet's cancel button, so choosing it abandons the request.
-                    if (reason.Equals(Translations.Lang.Back))
+                    if (reason == Translations.Lang.Back)
                     {
                         return;
                     }
                     // Skip sends the request with an empty reason.
-                    if (reason.Equals(Translations.Lang.Skip))
+                    if (reason == Translations.Lang.Skip)
                     {
                         reason = string.Empty;
                     }
                     // Other opens a free-text prompt. Cancelling that prompt gives null, which the
                     // next check catches.
-                    if (reason.Equals(Translations.Lang.Other))
+                    if (reason == Translations.Lang.Other)
                     {
                         reason = await ((Page)Shell.Current).DisplayPromptAsync(Translations.Lang.GiveReason, null, Translations.Lang.Suspend, Translations.Lang.Back, null, -1, null, "");
                     }
-                    // Null can only come from a cancelled prompt here. Nothing is sent.
+                    // Null comes from a dismissed sheet or a cancelled prompt. Nothing is sent.
                     if (reason == null)
                     {
                         return;
@@ -123,9 +123,9 @@ namespace Ixviren.ViewModels
                     {
                         return;
                     }
-                    // The stored card number and the chosen reason fill the placeholders of the
-                    // URL template.
-                    var returnString = await backendHelper.GetStringFromUrl(Constants.SuspendUrl.Replace("***cartao***", Preferences.Get("Numerocartao", 0).ToString()).Replace("***motivo***", reason));
+                    // The stored card number and the chosen reason, escaped, fill the
+                    // placeholders of the URL template.
+                    var returnString = await backendHelper.GetStringFromUrl(Constants.SuspendUrl.Replace("***cartao***", Preferences.Get("Numerocartao", 0).ToString()).Replace("***motivo***", Uri.EscapeDataString(reason)));
                     // An empty reply is reported as a connection error.
                     if (string.IsNullOrWhiteSpace(returnString))
                     {
@@ -154,7 +154,7 @@ namespace Ixviren.ViewModels
                         }
                     }
                 }
-                else if (response.Equals(Translations.Lang.Delete))
+                else if (response == Translations.Lang.Delete)
                 {
                     // Delete card
                     if (!await ((Page)Shell.Current).DisplayAlert(Translations.Lang.DeleteCard, Translations.Lang.ConfirmDelete, Translations.Lang.Delete, Translations.Lang.Back))
@@ -162,15 +162,15 @@ namespace Ixviren.ViewModels
                         return;
                     }
                     reason = await ((Page)Shell.Current).DisplayActionSheet(Translations.Lang.GiveReason, Translations.Lang.Back, Translations.Lang.Skip, new string[] { Translations.Lang.ReasonDelete1, Translations.Lang.ReasonDelete2, Translations.Lang.Other });
-                    if (reason.Equals(Translations.Lang.Back))
+                    if (reason == Translations.Lang.Back)
                     {
                         return;
                     }
-                    if (reason.Equals(Translations.Lang.Skip))
+                    if (reason == Translations.Lang.Skip)
                     {
                         reason = string.Empty;
                     }
-                    if (reason.Equals(Translations.Lang.Other))
+                    if (reason == Translations.Lang.Other)
                     {
                         reason = await ((Page)Shell.Current).DisplayPromptAsync(Translations.Lang.GiveReason, null, Translations.Lang.Delete, Translations.Lang.Back, null, -1, null, "");
                     }
@@ -183,7 +183,7 @@ namespace Ixviren.ViewModels
                         return;
                     }
                     // Same template substitution as suspend, using the delete URL.
-                    var returnString = await backendHelper.GetStringFromUrl(Constants.DeleteUrl.Replace("***cartao***", Preferences.Get("Numerocartao", 0).ToString()).Replace("***motivo***", reason));
+                    var returnString = await backendHelper.GetStringFromUrl(Constants.DeleteUrl.Replace("***cartao***", Preferences.Get("Numerocartao", 0).ToString()).Replace("***motivo***", Uri.EscapeDataString(reason)));
                     if (string.IsNullOrWhiteSpace(returnString))
                     {
                         await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
@@ -209,6 +209,7 @@ namespace Ixviren.ViewModels
             }
             catch (Exception ex)
             {
+                await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
                 Microsoft.AppCenter.Crashes.Crashes.TrackError(ex, new System.Collections.Generic.Dictionary<string, string>
                 {
                     { Title + ">OnCancelCard", ex.StackTrace },

@@ -8,8 +8,8 @@ using Xamarin.Forms;
 namespace Ixviren.ViewModels
 {
     /// <summary>
-    /// Shell assigns these from the navigation query after construction. Only the CategoryId setter
-    /// triggers a Load.
+    /// Shell assigns these from the navigation query after construction, in no set order, so the
+    /// IslandId and CategoryId setters both trigger a Load.
     /// </summary>
     [QueryProperty(nameof(IslandId), "IslandId")]
     [QueryProperty(nameof(IslandName), "IslandName")]
@@ -49,9 +49,8 @@ namespace Ixviren.ViewModels
                 // Cleared first, so each Load replaces the list instead of appending to it.
                 ListEntities.Clear();
 
-                // Filters by island, then by category. IslandId must already be assigned when
-                // CategoryId arrives, or the filter uses whatever IslandId held at that moment (0
-                // at first).
+                // Filters by island, then by category; the Load of whichever id arrives last
+                // sees both.
                 var query1 = ((App)Application.Current).DadosIxviren.Descontos.Listadescontos.Desconto.FindAll(x => x.IdIlha == IslandId);
                 var query2 = query1.FindAll(x => x.IdCategoria == CategoryId);
                 foreach (var d in query2)
@@ -81,6 +80,7 @@ namespace Ixviren.ViewModels
             set
             {
                 SetProperty(ref islandId, value);
+                Load();
             }
         }
         public string IslandName
@@ -152,7 +152,7 @@ namespace Ixviren.ViewModels
                 return;
 
             // This will push the DiscountsEntityPage onto the navigation stack
-            await Shell.Current.GoToAsync($"{nameof(DiscountsEntityPage)}?{nameof(DiscountsEntityPageModel.EntityId)}={item.Id}" + $"&IslandName={IslandName}" + $"&CategoryName={CategoryName}");
+            await Shell.Current.GoToAsync($"{nameof(DiscountsEntityPage)}?{nameof(DiscountsEntityPageModel.EntityId)}={item.Id}" + $"&IslandName={Uri.EscapeDataString(IslandName)}" + $"&CategoryName={Uri.EscapeDataString(CategoryName)}");
 
             // Reset the selected item to null
             SelectedItem = null;

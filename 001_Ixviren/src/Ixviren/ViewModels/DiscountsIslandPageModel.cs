@@ -108,12 +108,12 @@ namespace Ixviren.ViewModels
             if (item == null)
                 return;
 
-            // The names and category name are not URL-escaped, so a '&' or '=' in them would
-            // corrupt the query.
+            // The island and category names are URL-escaped, so a '&' or '=' in them stays in the
+            // name.
             await Shell.Current.GoToAsync($"{nameof(DiscountsCategoryPage)}?{nameof(IslandId)}={IslandId}&" +
-                $"{nameof(IslandName)}={IslandName}&" +
+                $"{nameof(IslandName)}={Uri.EscapeDataString(IslandName)}&" +
                 $"CategoryId={item.IdCategoria}&" +
-                $"CategoryName={item.Nome.Localized}");
+                $"CategoryName={Uri.EscapeDataString(item.Nome.Localized)}");
 
             // Clearing the selection lets the same item be tapped again after coming back.
             SelectedItem = null;

@@ -79,7 +79,7 @@ namespace Ixviren.ViewModels
 
             // NomeIlha goes unescaped into the query string and becomes the IslandName that picks
             // the map image.
-            await Shell.Current.GoToAsync($"{nameof(DiscountsIslandPage)}?{nameof(DiscountsIslandPageModel.IslandId)}={item.IdIlhas}&{nameof(DiscountsIslandPageModel.IslandName)}={item.NomeIlha}");
+            await Shell.Current.GoToAsync($"{nameof(DiscountsIslandPage)}?{nameof(DiscountsIslandPageModel.IslandId)}={item.IdIlhas}&{nameof(DiscountsIslandPageModel.IslandName)}={Uri.EscapeDataString(item.NomeIlha)}");
 
             // Resetting the selection allows the same island to be chosen again.
             SelectedItem = null;

@@ -59,10 +59,9 @@ namespace Ixviren.ViewModels
                 }
                 Jovem person;
 
-                // The raw field text is substituted into the URL template as typed, with no
-                // escaping or format check.
-                person = await backendHelper.GetLoginAsync(Constants.LoginUrl.Replace("***dataNascimento***", DataNascimento)
-                     .Replace("***cartao***", Cartao));
+                // The field text is URL-escaped into the URL template, with no format check.
+                person = await backendHelper.GetLoginAsync(Constants.LoginUrl.Replace("***dataNascimento***", Uri.EscapeDataString(DataNascimento))
+                     .Replace("***cartao***", Uri.EscapeDataString(Cartao)));
 
                 // A card number of zero in the response means the credentials did not match; saved
                 // preferences and both fields are wiped. A null person skips all three checks and

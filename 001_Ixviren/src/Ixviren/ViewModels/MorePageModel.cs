@@ -97,15 +97,15 @@ namespace Ixviren.ViewModels
             {
                 string choice;
                 // The returned text is compared against the same literal option labels; cancel or
-                // a tap outside yields a value that matches neither, and the method returns
-                // without changes.
+                // a tap outside yields a value, or null, that matches neither, and the method
+                // returns without changes.
                 string response = await Shell.Current.DisplayActionSheet(Lang.Language, Lang.Cancel, null, "Português", "English");
 
-                if (response.Equals("Português"))
+                if (response == "Português")
                 {
                     choice = "pt";
                 }
-                else if (response.Equals("English"))
+                else if (response == "English")
                 {
                     choice = "en";
                 }

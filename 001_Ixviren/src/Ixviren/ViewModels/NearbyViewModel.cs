@@ -107,13 +107,16 @@ namespace Ixviren.ViewModels
                             // GpsData
                             string[] gps = entity?.GpsData?.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                             // Expects exactly "x,y" with invariant-culture decimals, e.g.
-                            // "38.7,-27.2". With any other count no new position is set, but a pin
-                            // is still added using whatever GpsPosition the entity already held.
+                            // "38.7,-27.2". With any other count the entity gets no pin.
                             if (gps.Length == 2)
                             {
                                 double x = double.Parse(gps[0], CultureInfo.InvariantCulture);
                                 double y = double.Parse(gps[1], CultureInfo.InvariantCulture);
                                 entity.GpsPosition = new Position(x, y);
+                            }
+                            else
+                            {
+                                continue;
                             }
 
                             Pin entityPin = new Pin
@@ -232,8 +235,8 @@ namespace Ixviren.ViewModels
                 var category = ((App)App.Current).DadosIxviren.Descontos.Categorias.Categoria.Find(x => x.IdCategoria == entity.IdCategoria);
 
                 var route = $"{"DiscountsEntityPage"}?{"EntityId"}={entity.Id}&";
-                // Names are appended without URL encoding.
-                route += "IslandName=" + island.NomeIlha + "&CategoryName=" + category.Nome.Localized;
+                // Names are URL-escaped, so an ampersand or equals sign in them stays in the name.
+                route += "IslandName=" + Uri.EscapeDataString(island.NomeIlha) + "&CategoryName=" + Uri.EscapeDataString(category.Nome.Localized);
 
                 await Shell.Current.GoToAsync(route);
             }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
 using Ixviren.ViewModels;
 using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.Forms;
@@ -6,6 +9,8 @@ namespace Ixviren.Views
 {
     public partial class BuyDataPage : ContentPage
     {
+        readonly List<ValidationBehavior> validations = new List<ValidationBehavior>();
+
         void InitializeComponent()
         {
             var backButton = new Button { Text = "Voltar" };
@@ -50,13 +55,25 @@ namespace Ixviren.Views
             return entry;
         }
 
-        static Entry AddValidation(Entry entry, ValidationBehavior behavior)
+        Entry AddValidation(Entry entry, ValidationBehavior behavior)
         {
-            // OneWayToSource: the behavior only writes its IsValid into IsFormValid, never reads
-            // it back.
-            behavior.SetBinding(ValidationBehavior.IsValidProperty, nameof(BuyDataPageModel.IsFormValid), BindingMode.OneWayToSource);
+            // OneWayToSource: each change of a behavior's IsValid writes into IsFormValid whether
+            // every behavior of the form is valid, never reading it back.
+            validations.Add(behavior);
+            behavior.SetBinding(ValidationBehavior.IsValidProperty, nameof(BuyDataPageModel.IsFormValid), BindingMode.OneWayToSource, new AllValidConverter(validations));
             entry.Behaviors.Add(behavior);
             return entry;
+        }
+
+        class AllValidConverter : IValueConverter
+        {
+            readonly List<ValidationBehavior> validations;
+
+            public AllValidConverter(List<ValidationBehavior> validations) => this.validations = validations;
+
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value;
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => validations.TrueForAll(v => v.IsValid);
         }
     }
 }

@@ -139,7 +139,7 @@ namespace Ixviren.Views
             var privateUrl = new Label { Style = Resource<Style>("LabelDescription") };
             privateUrl.SetBinding(VisualElement.IsVisibleProperty, "ShowPrivateUrl");
             privateUrl.SetBinding(TouchEffect.CommandProperty, "WebsiteCommand");
-            privateUrl.SetBinding(TouchEffect.CommandParameterProperty, "Entity.Website");
+            privateUrl.SetBinding(TouchEffect.CommandParameterProperty, "Entity.Urlprivado");
             var privateUrlText = new FormattedString();
             privateUrlText.Spans.Add(new Span { Text = "🔐  " });
             var privateUrlValue = new Span();

@@ -845,7 +845,7 @@ namespace Ixviren.Views {
 			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
 			if (p == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Website, true);
+			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Urlprivado, true);
 		}
 
 
@@ -858,7 +858,7 @@ namespace Ixviren.Views {
 			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
 			if (p == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Website = n;
+			((global::Ixviren.Models.Desconto) p).Urlprivado = n;
 		}
 
 

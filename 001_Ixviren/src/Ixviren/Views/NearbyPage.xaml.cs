@@ -71,8 +71,8 @@ namespace Ixviren.Views
                 // Set the home start point of the map
                 map.Home = n => n.NavigateTo(sphericalMercatorCoordinate, mapResolution);
 
-                // Apply limits
-                map.Limiter.ZoomLimits = new MinMax(1, mapView.Viewport.Resolution);
+                // Apply limits: no wider than the home view, which the view has not applied yet
+                map.Limiter.ZoomLimits = new MinMax(1, mapResolution);
 
                 // Apply the map
                 mapView.Map = map;
