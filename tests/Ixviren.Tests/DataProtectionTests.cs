@@ -56,9 +56,8 @@ public class DataProtectionTests : AppTest, IDisposable
         Assert.Contains("ALERT Error | This card has been deleted.", Do("ok") + Login("20040709", "1001"));
 
         // The server got the reason as typed.
-        using var client = new HttpClient();
-        var card = client.GetStringAsync(Environment.GetEnvironmentVariable("IXVIREN_BASEURL") + "/loginjovem?dt=2004-07-09&cartao=1001").Result;
-        Assert.Contains("<motivo>I am leaving &amp; moving #2</motivo>", card);
+        var card = System.Xml.Linq.XDocument.Load(Environment.GetEnvironmentVariable("IXVIREN_BASEURL") + "/loginjovem?dt=2004-07-09&cartao=1001");
+        Assert.Equal("I am leaving & moving #2", (string)card.Root.Element("jovem").Element("motivo"));
     }
 
     [Fact]
