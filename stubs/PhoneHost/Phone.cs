@@ -351,10 +351,10 @@ public class Phone : IDisposable
     void WalkMap(MapView map, List<Shown> list)
     {
         var viewport = map.Viewport;
-        var zoom = map.Map == null ? -1 : map.Map.Resolutions.ToList().IndexOf(viewport.Resolution);
+        int Level(double resolution) => map.Map.Resolutions.ToList().IndexOf(resolution);
         list.Add(new Shown(map, "map", map.Map == null
             ? "map: none"
-            : $"map: {map.Map.Layers.Count} layer(s), centre {viewport.Center?.X:F0},{viewport.Center?.Y:F0}, zoom {zoom}, widest zoom {map.Map.Resolutions.ToList().IndexOf(map.Map.Limiter.ZoomLimits?.Max ?? 0)}, location marker {(map.MyLocationLayer.Enabled ? "on" : "off")}", null));
+            : $"map: {map.Map.Layers.Count} layer(s), centre {viewport.Center?.X:F0},{viewport.Center?.Y:F0}, zoom {Level(viewport.Resolution)}, widest zoom {Level(map.Map.Limiter.ZoomLimits?.Max ?? 0)}, location marker {(map.MyLocationLayer.Enabled ? "on" : "off")}", null));
         foreach (var pin in map.Pins)
         {
             if (pin.Callout.IsVisible)
