@@ -4,9 +4,8 @@ using Xamarin.CommunityToolkit.Converters;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
-using Ixviren.Models;
+using Ixviren.Helpers;
 using Ixviren.ViewModels;
 
 namespace Ixviren.Views
@@ -39,10 +38,10 @@ namespace Ixviren.Views
             if (Device.RuntimePlatform == Device.iOS)
                 title.VerticalTextAlignment = TextAlignment.Center;
             var titleText = new FormattedString();
-            titleText.Spans.Add(new Span { FontFamily = "Fontello", FontSize = 20, Text = "\uF007" });
+            titleText.Spans.Add(new Span { FontFamily = "Fontello", FontSize = 20, Text = IconFont.IconBack });
             titleText.Spans.Add(new Span { Text = "  " });
             var translated = new Span();
-            translated.SetBinding(Span.TextProperty, ((IMarkupExtension<BindingBase>)new TranslateExtension { Text = "Discounts" }).ProvideValue(null));
+            translated.SetBinding(Span.TextProperty, new TranslateExtension { Text = "Discounts" }.ProvideValue(null));
             titleText.Spans.Add(translated);
             title.FormattedText = titleText;
             var back = new TapGestureRecognizer();
@@ -111,7 +110,7 @@ namespace Ixviren.Views
                 HorizontalOptions = LayoutOptions.End,
                 FontFamily = "Fontello",
                 FontSize = 28,
-                Text = "\uE80E"
+                Text = IconFont.IconNavegar
             };
             map.SetBinding(VisualElement.IsVisibleProperty, new Binding("Entity.GpsData", converter: notNullOrEmpty));
             map.SetBinding(TouchEffect.CommandProperty, "MapCommand");
@@ -119,9 +118,9 @@ namespace Ixviren.Views
             Grid.SetColumn(map, 1);
             content.Children.Add(map);
 
-            content.Children.Add(CreateContactLabel(6, "Entity.Telefone", "PhoneCommand", "\uE812", notNullOrEmpty));
-            content.Children.Add(CreateContactLabel(7, "Entity.Email", "EmailCommand", "\uE810", notNullOrEmpty));
-            content.Children.Add(CreateContactLabel(8, "Entity.Website", "WebsiteCommand", "\uE811", notNullOrEmpty));
+            content.Children.Add(CreateContactLabel(6, "Entity.Telefone", "PhoneCommand", IconFont.Mobile, notNullOrEmpty));
+            content.Children.Add(CreateContactLabel(7, "Entity.Email", "EmailCommand", IconFont.Mail, notNullOrEmpty));
+            content.Children.Add(CreateContactLabel(8, "Entity.Website", "WebsiteCommand", IconFont.Globe, notNullOrEmpty));
 
             var subtitle = new Label { Style = Resource<Style>("LabelSubtitle") };
             subtitle.SetBinding(Label.TextProperty, "Entity.Subtitulo.Localized");
