@@ -24,7 +24,7 @@ namespace Ixviren {
             Routing.RegisterRoute(nameof(NearbyPage), typeof(NearbyPage));
             Routing.RegisterRoute(nameof(DataProtectionPage), typeof(DataProtectionPage));
 
-            (tabBar as ShellItem).CurrentItem = cardItem;
+            tabBar.CurrentItem = cardItem;
         }
     }
 }

@@ -202,8 +202,8 @@ namespace Ixviren.ViewModels
                     return true;
 
             // Residence is only checked when the birthplace code did not pass.
-            if (int.TryParse(_residenciacp.Length >= 4 ? _residenciacp.Substring(0, 4) : _residenciacp, out int _residenciacp2))
-                if (_residenciacp2 >= 9500 && _residenciacp2 <= 9999)
+            if (int.TryParse(_residenciacp.Length >= 4 ? _residenciacp.Substring(0, 4) : _residenciacp, out int residenciacp))
+                if (residenciacp >= 9500 && residenciacp <= 9999)
                     return true;
 
             return false;

@@ -83,8 +83,7 @@ namespace Ixviren.ViewModels
                 }
                 else
                 {
-                    // Shell derives from Page, so this cast always holds while a Shell is running.
-                    await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorAcceptTerms, "OK");
+                    await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorAcceptTerms, "OK");
                     return;
                 }
             }

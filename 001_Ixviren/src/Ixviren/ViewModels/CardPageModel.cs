@@ -104,7 +104,7 @@ namespace Ixviren.ViewModels
                         {
                             ChangeStatus("noaccount");
 
-                            await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorLogin, "OK");
+                            await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorLogin, "OK");
                         }
                     }
                     else
@@ -135,7 +135,7 @@ namespace Ixviren.ViewModels
                             {
                                 ChangeStatus("noaccount");
 
-                                await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorLogin, "OK");
+                                await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorLogin, "OK");
                             }
                         }
                         else
@@ -143,7 +143,7 @@ namespace Ixviren.ViewModels
                             // The card is still expired after the refresh, so it is shown as no
                             // account, whatever the page showed before, and the alert is shown.
                             ChangeStatus("noaccount");
-                            await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorExpirationDate, "OK");
+                            await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorExpirationDate, "OK");
                     }
                     }
                 }

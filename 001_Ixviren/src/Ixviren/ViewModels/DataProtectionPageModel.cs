@@ -88,16 +88,16 @@ namespace Ixviren.ViewModels
                 // The action sheet returns the tapped label, and the branches compare it with the
                 // localized strings. The option labels must therefore stay distinct within each
                 // language.
-                var response = await ((Page)Shell.Current).DisplayActionSheet(Translations.Lang.CancelCard, Translations.Lang.Back, null, new string[] { Translations.Lang.Suspend, Translations.Lang.Delete });
+                var response = await Shell.Current.DisplayActionSheet(Translations.Lang.CancelCard, Translations.Lang.Back, null, new string[] { Translations.Lang.Suspend, Translations.Lang.Delete });
                 string reason;
                 if (response == Translations.Lang.Suspend)
                 {
                     // Suspend card
-                    if (!await ((Page)Shell.Current).DisplayAlert(Translations.Lang.SuspendCard, Translations.Lang.ConfirmSuspend, Translations.Lang.Suspend, Translations.Lang.Back))
+                    if (!await Shell.Current.DisplayAlert(Translations.Lang.SuspendCard, Translations.Lang.ConfirmSuspend, Translations.Lang.Suspend, Translations.Lang.Back))
                     {
                         return;
                     }
-                    reason = await ((Page)Shell.Current).DisplayActionSheet(Translations.Lang.GiveReason, Translations.Lang.Back, Translations.Lang.Skip, new string[] { Translations.Lang.ReasonSuspend1, Translations.Lang.ReasonSuspend2, Translations.Lang.ReasonSuspend3, Translations.Lang.Other });
+                    reason = await Shell.Current.DisplayActionSheet(Translations.Lang.GiveReason, Translations.Lang.Back, Translations.Lang.Skip, new string[] { Translations.Lang.ReasonSuspend1, Translations.Lang.ReasonSuspend2, Translations.Lang.ReasonSuspend3, Translations.Lang.Other });
                     // Back is the sheet's cancel button, so choosing it abandons the request.
                     if (reason == Translations.Lang.Back)
                     {
@@ -112,14 +112,14 @@ namespace Ixviren.ViewModels
                     // next check catches.
                     if (reason == Translations.Lang.Other)
                     {
-                        reason = await ((Page)Shell.Current).DisplayPromptAsync(Translations.Lang.GiveReason, null, Translations.Lang.Suspend, Translations.Lang.Back, null, -1, null, "");
+                        reason = await Shell.Current.DisplayPromptAsync(Translations.Lang.GiveReason, null, Translations.Lang.Suspend, Translations.Lang.Back, null, -1, null, "");
                     }
                     // Null comes from a dismissed sheet or a cancelled prompt. Nothing is sent.
                     if (reason == null)
                     {
                         return;
                     }
-                    if (!await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Confirmation, Translations.Lang.ConfirmSuspend, Translations.Lang.Confirm, Translations.Lang.Back))
+                    if (!await Shell.Current.DisplayAlert(Translations.Lang.Confirmation, Translations.Lang.ConfirmSuspend, Translations.Lang.Confirm, Translations.Lang.Back))
                     {
                         return;
                     }
@@ -129,7 +129,7 @@ namespace Ixviren.ViewModels
                     // An empty reply is reported as a connection error.
                     if (string.IsNullOrWhiteSpace(returnString))
                     {
-                        await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
+                        await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
                     }
                     else
                     {
@@ -146,22 +146,22 @@ namespace Ixviren.ViewModels
                             // Navigates first, so the confirmation alert appears over the card
                             // page.
                             await Shell.Current.GoToAsync("//CardPage");
-                            await ((Page)Shell.Current).DisplayAlert(Translations.Lang.AlertEmailSuspend, null, "OK");
+                            await Shell.Current.DisplayAlert(Translations.Lang.AlertEmailSuspend, null, "OK");
                         }
                         else
                         {
-                            await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
+                            await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
                         }
                     }
                 }
                 else if (response == Translations.Lang.Delete)
                 {
                     // Delete card
-                    if (!await ((Page)Shell.Current).DisplayAlert(Translations.Lang.DeleteCard, Translations.Lang.ConfirmDelete, Translations.Lang.Delete, Translations.Lang.Back))
+                    if (!await Shell.Current.DisplayAlert(Translations.Lang.DeleteCard, Translations.Lang.ConfirmDelete, Translations.Lang.Delete, Translations.Lang.Back))
                     {
                         return;
                     }
-                    reason = await ((Page)Shell.Current).DisplayActionSheet(Translations.Lang.GiveReason, Translations.Lang.Back, Translations.Lang.Skip, new string[] { Translations.Lang.ReasonDelete1, Translations.Lang.ReasonDelete2, Translations.Lang.Other });
+                    reason = await Shell.Current.DisplayActionSheet(Translations.Lang.GiveReason, Translations.Lang.Back, Translations.Lang.Skip, new string[] { Translations.Lang.ReasonDelete1, Translations.Lang.ReasonDelete2, Translations.Lang.Other });
                     if (reason == Translations.Lang.Back)
                     {
                         return;
@@ -172,13 +172,13 @@ namespace Ixviren.ViewModels
                     }
                     if (reason == Translations.Lang.Other)
                     {
-                        reason = await ((Page)Shell.Current).DisplayPromptAsync(Translations.Lang.GiveReason, null, Translations.Lang.Delete, Translations.Lang.Back, null, -1, null, "");
+                        reason = await Shell.Current.DisplayPromptAsync(Translations.Lang.GiveReason, null, Translations.Lang.Delete, Translations.Lang.Back, null, -1, null, "");
                     }
                     if (reason == null)
                     {
                         return;
                     }
-                    if (!await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Confirmation, Translations.Lang.ConfirmDelete, Translations.Lang.Confirm, Translations.Lang.Back))
+                    if (!await Shell.Current.DisplayAlert(Translations.Lang.Confirmation, Translations.Lang.ConfirmDelete, Translations.Lang.Confirm, Translations.Lang.Back))
                     {
                         return;
                     }
@@ -186,7 +186,7 @@ namespace Ixviren.ViewModels
                     var returnString = await backendHelper.GetStringFromUrl(Constants.DeleteUrl.Replace("***cartao***", Preferences.Get("Numerocartao", 0).ToString()).Replace("***motivo***", Uri.EscapeDataString(reason)));
                     if (string.IsNullOrWhiteSpace(returnString))
                     {
-                        await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
+                        await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
                     }
                     else
                     {
@@ -198,18 +198,18 @@ namespace Ixviren.ViewModels
                             // suspension.
                             Preferences.Clear();
                             await Shell.Current.GoToAsync("//CardPage");
-                            await ((Page)Shell.Current).DisplayAlert(Translations.Lang.AlertEmailDelete, null, "OK");
+                            await Shell.Current.DisplayAlert(Translations.Lang.AlertEmailDelete, null, "OK");
                         }
                         else
                         {
-                            await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
+                            await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                await ((Page)Shell.Current).DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
+                await Shell.Current.DisplayAlert(Translations.Lang.Error, Translations.Lang.ErrorConnection, "OK");
                 Microsoft.AppCenter.Crashes.Crashes.TrackError(ex, new System.Collections.Generic.Dictionary<string, string>
                 {
                     { Title + ">OnCancelCard", ex.StackTrace },

@@ -234,7 +234,7 @@ namespace Ixviren.ViewModels
                 var island = ((App)App.Current).DadosIxviren.Descontos.Ilhas.Ilha.Find(x => x.IdIlhas == entity.IdIlha);
                 var category = ((App)App.Current).DadosIxviren.Descontos.Categorias.Categoria.Find(x => x.IdCategoria == entity.IdCategoria);
 
-                var route = $"{"DiscountsEntityPage"}?{"EntityId"}={entity.Id}&";
+                var route = $"DiscountsEntityPage?EntityId={entity.Id}&";
                 // Names are URL-escaped, so an ampersand or equals sign in them stays in the name.
                 route += "IslandName=" + Uri.EscapeDataString(island.NomeIlha) + "&CategoryName=" + Uri.EscapeDataString(category.Nome.Localized);
 
