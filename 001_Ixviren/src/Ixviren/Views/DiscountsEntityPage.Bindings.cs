@@ -24,13 +24,11 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<global::Xamarin.Forms.Command, bool> BackCommandGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			// The page can be bound before its view model is assigned, so a null source is
 			// expected rather than an error.
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (p.BackCommand, true);
+			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (e.BackCommand, true);
 		}
 
 
@@ -50,16 +48,14 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> ImageGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
+			var entity = e.Entity;
 			// Entity may still be null while the discount is loading. That case counts as
 			// unresolved, not as an empty image.
-			if (p == null)
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).ImgDesconto, true);
+			return new global::System.ValueTuple<string, bool> (entity.ImgDesconto, true);
 		}
 
 
@@ -69,14 +65,12 @@ namespace Ixviren.Views {
 		/// </summary>
 		static void ImageSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).ImgDesconto = n;
+			entity.ImgDesconto = n;
 		}
 
 
@@ -102,21 +96,17 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> IslandNameGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<string, bool> (p.IslandName, true);
+			return new global::System.ValueTuple<string, bool> (e.IslandName, true);
 		}
 
 
 		static void IslandNameSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			p.IslandName = n;
+			e.IslandName = n;
 		}
 
 
@@ -132,21 +122,17 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> CategoryNameGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<string, bool> (p.CategoryName, true);
+			return new global::System.ValueTuple<string, bool> (e.CategoryName, true);
 		}
 
 
 		static void CategoryNameSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			p.CategoryName = n;
+			e.CategoryName = n;
 		}
 
 
@@ -162,21 +148,19 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> TitleGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			p = ((global::Ixviren.Models.Desconto) p).TituloGeral;
+			var text = entity.TituloGeral;
 			// A missing TituloGeral counts as unresolved, so the Localized text is never read from
 			// a null object.
-			if (p == null)
+			if (text == null)
 				return default;
 			// Localized returns the text for the current culture. Any culture change is reflected
 			// only as far as the LocalizedString raises its own change notice.
-			return new global::System.ValueTuple<string, bool> (((global::Xamarin.CommunityToolkit.Helpers.LocalizedString) p).Localized, true);
+			return new global::System.ValueTuple<string, bool> (text.Localized, true);
 		}
 
 
@@ -207,17 +191,15 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> AddressGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			p = ((global::Ixviren.Models.Desconto) p).Morada;
-			if (p == null)
+			var text = entity.Morada;
+			if (text == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Xamarin.CommunityToolkit.Helpers.LocalizedString) p).Localized, true);
+			return new global::System.ValueTuple<string, bool> (text.Localized, true);
 		}
 
 
@@ -246,27 +228,23 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> GpsDataGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).GpsData, true);
+			return new global::System.ValueTuple<string, bool> (entity.GpsData, true);
 		}
 
 
 		static void GpsDataSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).GpsData = n;
+			entity.GpsData = n;
 		}
 
 
@@ -288,11 +266,9 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<global::Xamarin.Forms.Command, bool> MapCommandGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (p.MapCommand, true);
+			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (e.MapCommand, true);
 		}
 
 
@@ -308,27 +284,23 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> PhoneGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Telefone, true);
+			return new global::System.ValueTuple<string, bool> (entity.Telefone, true);
 		}
 
 
 		static void PhoneSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Telefone = n;
+			entity.Telefone = n;
 		}
 
 
@@ -346,11 +318,9 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<global::Xamarin.Forms.Command, bool> PhoneCommandGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (p.PhoneCommand, true);
+			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (e.PhoneCommand, true);
 		}
 
 
@@ -366,27 +336,23 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> PhoneParameterGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Telefone, true);
+			return new global::System.ValueTuple<string, bool> (entity.Telefone, true);
 		}
 
 
 		static void PhoneParameterSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Telefone = n;
+			entity.Telefone = n;
 		}
 
 
@@ -404,27 +370,23 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<string, bool> PhoneTextGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Telefone, true);
+			return new global::System.ValueTuple<string, bool> (entity.Telefone, true);
 		}
 
 
 		static void PhoneTextSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Telefone = n;
+			entity.Telefone = n;
 		}
 
 
@@ -446,27 +408,23 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> EmailGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Email, true);
+			return new global::System.ValueTuple<string, bool> (entity.Email, true);
 		}
 
 
 		static void EmailSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Email = n;
+			entity.Email = n;
 		}
 
 
@@ -484,11 +442,9 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<global::Xamarin.Forms.Command, bool> EmailCommandGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (p.EmailCommand, true);
+			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (e.EmailCommand, true);
 		}
 
 
@@ -500,27 +456,23 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<string, bool> EmailParameterGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Email, true);
+			return new global::System.ValueTuple<string, bool> (entity.Email, true);
 		}
 
 
 		static void EmailParameterSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Email = n;
+			entity.Email = n;
 		}
 
 
@@ -538,27 +490,23 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<string, bool> EmailTextGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Email, true);
+			return new global::System.ValueTuple<string, bool> (entity.Email, true);
 		}
 
 
 		static void EmailTextSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Email = n;
+			entity.Email = n;
 		}
 
 
@@ -579,27 +527,23 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> WebsiteGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Website, true);
+			return new global::System.ValueTuple<string, bool> (entity.Website, true);
 		}
 
 
 		static void WebsiteSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Website = n;
+			entity.Website = n;
 		}
 
 
@@ -617,11 +561,9 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<global::Xamarin.Forms.Command, bool> WebsiteCommandGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (p.WebsiteCommand, true);
+			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (e.WebsiteCommand, true);
 		}
 
 
@@ -633,27 +575,23 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<string, bool> WebsiteParameterGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Website, true);
+			return new global::System.ValueTuple<string, bool> (entity.Website, true);
 		}
 
 
 		static void WebsiteParameterSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Website = n;
+			entity.Website = n;
 		}
 
 
@@ -671,27 +609,23 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<string, bool> WebsiteTextGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Website, true);
+			return new global::System.ValueTuple<string, bool> (entity.Website, true);
 		}
 
 
 		static void WebsiteTextSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Website = n;
+			entity.Website = n;
 		}
 
 
@@ -713,17 +647,15 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> SubtitleGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			p = ((global::Ixviren.Models.Desconto) p).Subtitulo;
-			if (p == null)
+			var text = entity.Subtitulo;
+			if (text == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Xamarin.CommunityToolkit.Helpers.LocalizedString) p).Localized, true);
+			return new global::System.ValueTuple<string, bool> (text.Localized, true);
 		}
 
 
@@ -751,17 +683,15 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> DescriptionGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			p = ((global::Ixviren.Models.Desconto) p).Descricao;
-			if (p == null)
+			var text = entity.Descricao;
+			if (text == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Xamarin.CommunityToolkit.Helpers.LocalizedString) p).Localized, true);
+			return new global::System.ValueTuple<string, bool> (text.Localized, true);
 		}
 
 
@@ -789,11 +719,9 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<bool, bool> ShowPrivateUrlGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<bool, bool> (p.ShowPrivateUrl, true);
+			return new global::System.ValueTuple<bool, bool> (e.ShowPrivateUrl, true);
 		}
 
 
@@ -802,11 +730,9 @@ namespace Ixviren.Views {
 		/// </summary>
 		static void ShowPrivateUrlSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, bool n)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			p.ShowPrivateUrl = n;
+			e.ShowPrivateUrl = n;
 		}
 
 
@@ -822,11 +748,9 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<global::Xamarin.Forms.Command, bool> PrivateUrlCommandGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			global::Ixviren.ViewModels.DiscountsEntityPageModel p;
 			if (e == null)
 				return default;
-			p = (global::Ixviren.ViewModels.DiscountsEntityPageModel)e;
-			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (p.WebsiteCommand, true);
+			return new global::System.ValueTuple<global::Xamarin.Forms.Command, bool> (e.WebsiteCommand, true);
 		}
 
 
@@ -838,27 +762,23 @@ namespace Ixviren.Views {
 
 		static global::System.ValueTuple<string, bool> PrivateUrlParameterGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Urlprivado, true);
+			return new global::System.ValueTuple<string, bool> (entity.Urlprivado, true);
 		}
 
 
 		static void PrivateUrlParameterSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Urlprivado = n;
+			entity.Urlprivado = n;
 		}
 
 
@@ -880,27 +800,23 @@ namespace Ixviren.Views {
 		/// </summary>
 		static global::System.ValueTuple<string, bool> PrivateUrlGetter (Ixviren.ViewModels.DiscountsEntityPageModel e)
 		{
-			object p;
 			if (e == null)
 				return default;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return default;
-			return new global::System.ValueTuple<string, bool> (((global::Ixviren.Models.Desconto) p).Urlprivado, true);
+			return new global::System.ValueTuple<string, bool> (entity.Urlprivado, true);
 		}
 
 
 		static void PrivateUrlSetter (Ixviren.ViewModels.DiscountsEntityPageModel e, string n)
 		{
-			object p;
 			if (e == null)
 				return;
-			p = e;
-			p = ((global::Ixviren.ViewModels.DiscountsEntityPageModel) p).Entity;
-			if (p == null)
+			var entity = e.Entity;
+			if (entity == null)
 				return;
-			((global::Ixviren.Models.Desconto) p).Urlprivado = n;
+			entity.Urlprivado = n;
 		}
 
 
