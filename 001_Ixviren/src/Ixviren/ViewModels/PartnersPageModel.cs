@@ -17,7 +17,7 @@ namespace Ixviren.ViewModels
         /// Set from outside. ItemHeight reads its Height, so this must be assigned before
         /// ItemHeight is read.
         /// </summary>
-        CollectionView partnersCollectionview;
+        CollectionView partnersCollectionView;
         double itemHeight;
         public ObservableCollection<Parceiro> ListPartners { get; }
         public Xamarin.Forms.Command<Parceiro> SelectedItemCommand { get; }
@@ -92,21 +92,21 @@ namespace Ixviren.ViewModels
         /// </summary>
         public double ItemHeight { get
             { 
-                if(PartnersCollectionview.Height < 640)
+                if(PartnersCollectionView.Height < 640)
                 {
 
                     return 160;
                 }
                 else
                 {
-                    return (PartnersCollectionview.Height / 4);
+                    return (PartnersCollectionView.Height / 4);
                 }
             }
         }
 
-        public CollectionView PartnersCollectionview { 
-            get { return partnersCollectionview; }
-            set { SetProperty(ref partnersCollectionview, value); }
+        public CollectionView PartnersCollectionView { 
+            get { return partnersCollectionView; }
+            set { SetProperty(ref partnersCollectionView, value); }
         }
 
         private Parceiro _selectedItem;

@@ -22,7 +22,7 @@ namespace Ixviren.Views
 		{
 			base.OnAppearing();
 			// Runs on every appearance, after the XAML has created PartnersCollection.
-			vm.PartnersCollectionview = PartnersCollection;
+			vm.PartnersCollectionView = PartnersCollection;
 		}
 	}
 }
