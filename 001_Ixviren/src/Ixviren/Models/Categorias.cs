@@ -1,1 +1,1 @@
-using System.Collections.Generic;using System.Xml.Serialization;using Ixviren.Models;namespace Ixviren.Models{[XmlRoot(ElementName="categorias")]public class Categorias{[XmlElement(ElementName="categoria")]public List<Categoria> Categoria{get;set;}}}
+using System.Collections.Generic;using System.Xml.Serialization;namespace Ixviren.Models{[XmlRoot(ElementName="categorias")]public class Categorias{[XmlElement(ElementName="categoria")]public List<Categoria> Categoria{get;set;}}}

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Ixviren.Models;
 using Mapsui.UI.Forms;
 using Xamarin.CommunityToolkit.Helpers;
 

@@ -1,1 +1,1 @@
-using System.Xml.Serialization;using Ixviren.Models;namespace Ixviren.Models{[XmlRoot(ElementName="ilha")]public class Ilha{[XmlElement(ElementName="id_ilhas")]public int IdIlhas{get;set;}[XmlElement(ElementName="nome_ilha")]public string NomeIlha{get;set;}}}
+using System.Xml.Serialization;namespace Ixviren.Models{[XmlRoot(ElementName="ilha")]public class Ilha{[XmlElement(ElementName="id_ilhas")]public int IdIlhas{get;set;}[XmlElement(ElementName="nome_ilha")]public string NomeIlha{get;set;}}}

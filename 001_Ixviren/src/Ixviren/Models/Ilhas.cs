@@ -1,1 +1,1 @@
-using System.Collections.Generic;using System.Xml.Serialization;using Ixviren.Models;namespace Ixviren.Models{[XmlRoot(ElementName="ilhas")]public class Ilhas{[XmlElement(ElementName="ilha")]public List<Ilha> Ilha{get;set;}}}
+using System.Collections.Generic;using System.Xml.Serialization;namespace Ixviren.Models{[XmlRoot(ElementName="ilhas")]public class Ilhas{[XmlElement(ElementName="ilha")]public List<Ilha> Ilha{get;set;}}}

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Ixviren.Models;
 namespace Ixviren.Models
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Ixviren.Models;
 namespace Ixviren.Models
 {
     /// <summary>

@@ -69,7 +69,6 @@ namespace Ixviren.ViewModels
                 if (person?.Numerocartao == 0)
                 {
                     await Shell.Current.DisplayAlert(Lang.Error, Lang.IncorrectData, "OK");
-                    person = new Jovem();
 
                     Preferences.Clear();
                     ClearFields();
@@ -80,7 +79,6 @@ namespace Ixviren.ViewModels
                 if (person?.Estado == 3)
                 {
                     await Shell.Current.DisplayAlert(Lang.Error, Lang.ErrorSuspendedAccount, "OK");
-                    person = new Jovem();
                     Preferences.Clear();
                     ClearFields();
                     return;
@@ -88,7 +86,6 @@ namespace Ixviren.ViewModels
                 if (person?.Estado == 4)
                 {
                     await Shell.Current.DisplayAlert(Lang.Error, Lang.ErrorDeletedAccount, "OK");
-                    person = new Jovem();
                     Preferences.Clear();
 
                     ClearFields();
@@ -106,9 +103,6 @@ namespace Ixviren.ViewModels
                         {
                             {"User", person?.Numerocartao.ToString()}
                         });
-
-                person = null;
-
             }
             catch (Exception ex)
             {
