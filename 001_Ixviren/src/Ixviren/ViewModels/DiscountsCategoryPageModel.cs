@@ -51,9 +51,9 @@ namespace Ixviren.ViewModels
 
                 // Filters by island, then by category; the Load of whichever id arrives last
                 // sees both.
-                var query1 = ((App)Application.Current).DadosIxviren.Descontos.Listadescontos.Desconto.FindAll(x => x.IdIlha == IslandId);
-                var query2 = query1.FindAll(x => x.IdCategoria == CategoryId);
-                foreach (var d in query2)
+                var islandDiscounts = ((App)Application.Current).DadosIxviren.Descontos.Listadescontos.Desconto.FindAll(x => x.IdIlha == IslandId);
+                var categoryDiscounts = islandDiscounts.FindAll(x => x.IdCategoria == CategoryId);
+                foreach (var d in categoryDiscounts)
                 {
                     ListEntities.Add(d);
                 }

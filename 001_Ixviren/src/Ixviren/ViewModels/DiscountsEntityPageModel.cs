@@ -139,9 +139,9 @@ namespace Ixviren.ViewModels
         /// <summary>
         /// Has no busy check of its own; OnMapSelected guards it, but a direct call is not guarded.
         /// </summary>
-        public async Task NavigateTo(double lat, double log, string name)
+        public async Task NavigateTo(double lat, double lon, string name)
         {
-            var location = new Location(lat, log);
+            var location = new Location(lat, lon);
             var options = new MapLaunchOptions { Name = name };
 
             try

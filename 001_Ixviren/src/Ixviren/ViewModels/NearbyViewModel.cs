@@ -106,13 +106,13 @@ namespace Ixviren.ViewModels
                         {
                             // GpsData
                             string[] gps = entity?.GpsData?.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                            // Expects exactly "x,y" with invariant-culture decimals, e.g.
+                            // Expects exactly "latitude,longitude" with invariant-culture decimals, e.g.
                             // "38.7,-27.2". With any other count the entity gets no pin.
                             if (gps.Length == 2)
                             {
-                                double x = double.Parse(gps[0], CultureInfo.InvariantCulture);
-                                double y = double.Parse(gps[1], CultureInfo.InvariantCulture);
-                                entity.GpsPosition = new Position(x, y);
+                                double latitude = double.Parse(gps[0], CultureInfo.InvariantCulture);
+                                double longitude = double.Parse(gps[1], CultureInfo.InvariantCulture);
+                                entity.GpsPosition = new Position(latitude, longitude);
                             }
                             else
                             {
